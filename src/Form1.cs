@@ -1558,6 +1558,48 @@ namespace _2次元定常流れ解析
 			}
 		}
 
+		private void Button6_Click(object sender, System.EventArgs e)
+		{
+			short ICIR = 0;
+			int s = 0;
+			double dbl1 = 0;
+			double dbl2 = 0;
+			double conv = 0;
+
+			Cursor = Cursors.WaitCursor;
+			// A new calculation starts with the linear solve that applies the fixed values.
+			NIN = 0;
+			try {
+				FORMK();
+				for (ICIR = 1; ICIR <= Convert.ToInt16(TextBox2.Text); ICIR++) {
+					Label12.Text = ICIR.ToString();
+					NEWTON(ICIR);
+					//収束状況：収束パラメーター－（最大変化量／最大値）
+					dbl1 = 0;
+					dbl2 = 0;
+					for (s = 1; s <= NEQ; s++) {
+						if (Math.Abs(Y[s] - YY[s]) > dbl1)
+							dbl1 = Math.Abs(Y[s] - YY[s]);
+						if (Math.Abs(Y[s]) > dbl2)
+							dbl2 = Math.Abs(Y[s]);
+					}
+					conv = EPS - dbl1 / dbl2;
+					Label25.Text = Label24.Text;
+					Label24.Text = Label23.Text;
+					Label23.Text = Label22.Text;
+					Label22.Text = Label21.Text;
+					Label21.Text = conv.ToString("E3");
+					Refresh();
+					if (conv > 0)
+						break;
+				}
+			} catch (Exception) when (Information.Err().Number == 10000) {
+				// STIFT has shown a negative element area and aborted the calculation.
+				Information.Err().Clear();
+			}
+			Cursor = Cursors.Default;
+		}
+
 		//流速分布計算
 		private void FORMK()
 		{
