@@ -1445,8 +1445,7 @@ namespace _2次元定常流れ解析
 				i1 = NOP[i4, 1];
 				j = NOP[i4, 2];
 				i8 = NOP[i4, 3];
-				// The two swaps put only the largest corner number into i8. i1 is the smaller of
-				// the first two corners, but not always the smallest of the three.
+				// Three compare-swaps sort the corner numbers, giving i1<=j<=i8.
 				if (i1 > j)
 				{
 					i5 = i1;
@@ -1458,6 +1457,12 @@ namespace _2次元定常流れ解析
 					i5 = j;
 					j = i8;
 					i8 = i5;
+				}
+				if (i1 > j)
+				{
+					i5 = i1;
+					i1 = j;
+					j = i5;
 				}
 				i3 = 0;
 				for (i6 = i1; i6 <= i8; i6++)
