@@ -18,7 +18,7 @@ public class CalculationTests
 			double[] y = driver.Field<double[]>("Y");
 			double[,] cord = driver.Field<double[,]>("CORD");
 			short[] nvp = driver.Field<short[]>("NVP");
-			double gradient = -8 * Viscosity * Umax / (H * H);
+			double gradient = -8 * Viscosity * Umax / (H * H); // -100 Pa/m
 			int dof = 0;
 			for (int node = 1; node < nvp.Length; node++) {
 				double height = cord[node, 2];
@@ -28,7 +28,6 @@ public class CalculationTests
 					Assert.Equal(gradient * (cord[node, 1] - L), y[dof + 3], 6);
 				dof += nvp[node];
 			}
-			Assert.Equal(-100, gradient, 9);
 			Assert.True(int.Parse(driver.Form.Label12.Text) < int.Parse(driver.Form.TextBox2.Text));
 			Assert.True(double.Parse(driver.Form.Label21.Text) > 0);
 			Assert.True(double.Parse(driver.Form.Label22.Text) < 0);

@@ -4,11 +4,15 @@ using Xunit;
 
 public class TransferTests
 {
-	private static FormDriver Calculated()
+	// 計算 on the example, then 転送 with 最小値 and 最大値 as given.
+	private static FormDriver Transferred(string minimum, string maximum)
 	{
 		FormDriver driver = new FormDriver();
 		driver.OpenAndInput();
 		driver.Form.Button6.PerformClick();
+		driver.Form.TextBox1.Text = minimum;
+		driver.Form.TextBox5.Text = maximum;
+		driver.Form.Button8.PerformClick();
 		return driver;
 	}
 
@@ -31,9 +35,7 @@ public class TransferTests
 	[Fact]
 	public void NodeResultsAndIsobarsGoToSheets7And8()
 	{
-		using (FormDriver driver = Calculated()) {
-			driver.Form.Button8.PerformClick();
-
+		using (FormDriver driver = Transferred("", "")) {
 			double[] y = driver.Field<double[]>("Y");
 			double[,] cord = driver.Field<double[,]>("CORD");
 			short[] nvp = driver.Field<short[]>("NVP");
@@ -64,11 +66,7 @@ public class TransferTests
 	[Fact]
 	public void IsobarsStayInsideATypedRange()
 	{
-		using (FormDriver driver = Calculated()) {
-			driver.Form.TextBox1.Text = "0.25";
-			driver.Form.TextBox5.Text = "0.65";
-			driver.Form.Button8.PerformClick();
-
+		using (FormDriver driver = Transferred("0.25", "0.65")) {
 			List<double[]> segments = Segments(driver);
 			Assert.NotEmpty(segments);
 			foreach (double[] segment in segments)
@@ -80,11 +78,7 @@ public class TransferTests
 	[Fact]
 	public void AnEmptyRangeEndsTheTransferAfterTheNodeResults()
 	{
-		using (FormDriver driver = Calculated()) {
-			driver.Form.TextBox1.Text = "0.5";
-			driver.Form.TextBox5.Text = "0.5";
-			driver.Form.Button8.PerformClick();
-
+		using (FormDriver driver = Transferred("0.5", "0.5")) {
 			Assert.Equal(1, FormDriver.Value(driver.Sheet(7), 3, 1));
 			Assert.Empty(Segments(driver));
 			Assert.Equal(new[] { "計算が終了するまで、Excel、AutoCadをアクティブにさせないでください。" }, driver.Messages);
