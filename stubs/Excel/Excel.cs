@@ -87,7 +87,7 @@ namespace Excel
 
 	public class Worksheet
 	{
-		internal readonly ISheet Sheet;
+		private readonly ISheet Sheet;
 
 		internal Worksheet(Application application, ISheet sheet)
 		{

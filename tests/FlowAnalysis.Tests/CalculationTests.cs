@@ -1,4 +1,3 @@
-using System;
 using System.Windows.Forms;
 using Xunit;
 
@@ -41,8 +40,8 @@ public class CalculationTests
 		using (FormDriver driver = new FormDriver()) {
 			driver.Form.Button7.PerformClick();
 			Excel.Worksheet elements = driver.Sheet(4);
-			object second = ((Excel.Range)elements.Cells[10, 3]).get_Value(Type.Missing);
-			elements.Cells[10, 3] = ((Excel.Range)elements.Cells[10, 4]).get_Value(Type.Missing);
+			double second = FormDriver.Value(elements, 10, 3);
+			elements.Cells[10, 3] = FormDriver.Value(elements, 10, 4);
 			elements.Cells[10, 4] = second;
 			driver.Form.Button1.PerformClick();
 
