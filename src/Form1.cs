@@ -1224,6 +1224,10 @@ namespace _2次元定常流れ解析
 
 		private void Button8_Click(object sender, System.EventArgs e)
 		{
+			if (xlApp == null) {
+				Interaction.MsgBox("Excelが開かれていません.Excelを開いて再度実行してください。");
+				return;
+			}
 			Cursor = Cursors.WaitCursor;
 			System.Windows.Forms.MessageBox.Show("計算が終了するまで、Excel、AutoCadをアクティブにさせないでください。", "注意");
 

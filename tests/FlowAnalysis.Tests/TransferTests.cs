@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Windows.Forms;
 using Xunit;
 
 public class TransferTests
@@ -72,6 +73,16 @@ public class TransferTests
 			foreach (double[] segment in segments)
 				foreach (double x in new[] { segment[0], segment[2] })
 					Assert.InRange(Pressure(x), 0.25, 0.65);
+		}
+	}
+
+	[Fact]
+	public void TransferringWithNoWorkbookOpenAsksToOpenOne()
+	{
+		using (FormDriver driver = new FormDriver()) {
+			driver.Form.Button8.PerformClick();
+			Assert.Equal(new[] { "Excelが開かれていません.Excelを開いて再度実行してください。" }, driver.Messages);
+			Assert.Equal(Cursors.Default, driver.Form.Cursor);
 		}
 	}
 
