@@ -1382,9 +1382,9 @@ namespace _2次元定常流れ解析
 				return;
 			}
 			// NP is the last filled row of column A below A11 minus 11, so the node table must be
-			// contiguous. A result above 3000 (as from an empty column, where End jumps to the
-			// sheet bottom) is forced to 0.
-			NP = Convert.ToInt16(xlsheet.get_Range("A11").get_End(Excel.XlDirection.xlDown).Row);
+			// contiguous. The row is capped at short.MaxValue before the conversion, and a result
+			// above 3000 (as from an empty column, where End jumps to the sheet bottom) is forced to 0.
+			NP = Convert.ToInt16(Math.Min(xlsheet.get_Range("A11").get_End(Excel.XlDirection.xlDown).Row, short.MaxValue));
 			NP = (short)(NP - 11);
 			if (NP > 3000) {
 				NP = 0;
@@ -1403,7 +1403,8 @@ namespace _2次元定常流れ解析
 				NEQ = (short)(NEQ + NVP[i1]);
 			}
 			// NPERM[n] is the count of DOFs before node n. For NVP 3,2,3 this gives 0,3,5.
-			NPERM[1] = 0;
+			if (NP > 0)
+				NPERM[1] = 0;
 			for (i1 = 2; i1 <= NP; i1++) {
 				NPERM[i1] = (short)(NPERM[i1 - 1] + NVP[i1 - 1]);
 			}
@@ -1427,7 +1428,7 @@ namespace _2次元定常流れ解析
 
 			//-------------------要素接点の情報を配置-------------------------------
 			xlsheet = (Excel.Worksheet)xlApp.Worksheets[4];
-			NE = Convert.ToInt16(xlsheet.get_Range("A9").get_End(Excel.XlDirection.xlDown).Row);
+			NE = Convert.ToInt16(Math.Min(xlsheet.get_Range("A9").get_End(Excel.XlDirection.xlDown).Row, short.MaxValue));
 			NE = (short)(NE - 9);
 			if (NE > 1000)
 				NE = 0;
@@ -1491,7 +1492,9 @@ namespace _2次元定常流れ解析
 
 			//-------------------境界（固定、流入出）の情報を抽出-------------------------------
 			xlsheet = (Excel.Worksheet)xlApp.Worksheets[5];
-			lastRow = xlsheet.get_Range("A9").get_End(Excel.XlDirection.xlDown).Row;
+			// An empty column ends at the sheet bottom: the row is capped at short.MaxValue so that
+			// the short row counter below cannot wrap.
+			lastRow = Math.Min(xlsheet.get_Range("A9").get_End(Excel.XlDirection.xlDown).Row, short.MaxValue);
 			lastRow = lastRow - 9;
 			NB = 0;
 			// The first pass only counts nonblank value cells in columns C-E to size the arrays.

@@ -1,3 +1,4 @@
+using System;
 using _2次元定常流れ解析;
 using Xunit;
 
@@ -30,6 +31,21 @@ public class DataInputTests
 			driver.Form.Button1.PerformClick();
 			Assert.Equal(new[] { "Excelが開かれていません.Excelを開いて再度実行してください。" }, driver.Messages);
 			Assert.All(Shown(driver.Form), text => Assert.Equal("", text));
+		}
+	}
+
+	[Fact]
+	public void ReadingEmptyTablesShowsZeroCounts()
+	{
+		using (FormDriver driver = new FormDriver()) {
+			driver.Form.Button7.PerformClick();
+			// Only the header rows stay, so End(xlDown) from each header reaches the sheet bottom.
+			driver.Sheet(2).get_Range("A12:H200").set_Value(Type.Missing, "");
+			foreach (int sheet in new[] { 4, 5, 6 })
+				driver.Sheet(sheet).get_Range("A10:H200").set_Value(Type.Missing, "");
+			driver.Form.Button1.PerformClick();
+			Assert.Equal(new[] { "0", "0", "0.001", "1000", "0.0001", "0", "0", "0", "0" }, Shown(driver.Form));
+			Assert.Empty(driver.Messages);
 		}
 	}
 
