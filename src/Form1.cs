@@ -1578,6 +1578,11 @@ namespace _2次元定常流れ解析
 			double dbl2 = 0;
 			double conv = 0;
 
+			// Before データ入力 there are no equations, and NEWTON's band scan would never end.
+			if (NEQ == 0) {
+				Interaction.MsgBox("データが入力されていません.データ入力をして再度実行してください。");
+				return;
+			}
 			Cursor = Cursors.WaitCursor;
 			// A new calculation starts with the linear solve that applies the fixed values.
 			NIN = 0;

@@ -35,6 +35,16 @@ public class CalculationTests
 	}
 
 	[Fact]
+	public void CalculatingBeforeDataInputAsksForIt()
+	{
+		using (FormDriver driver = new FormDriver()) {
+			driver.Form.Button6.PerformClick();
+			Assert.Equal(new[] { "データが入力されていません.データ入力をして再度実行してください。" }, driver.Messages);
+			Assert.Equal("", driver.Form.Label21.Text);
+		}
+	}
+
+	[Fact]
 	public void AClockwiseElementEndsTheCalculationWithAMessage()
 	{
 		using (FormDriver driver = new FormDriver()) {
