@@ -192,13 +192,7 @@ namespace _2次元定常流れ解析
 		internal virtual Label Label30 {
 			get { return _Label30; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label30 != null) {
-				}
-				_Label30 = value;
-				if (_Label30 != null) {
-				}
-			}
+			set { _Label30 = value; }
 		}
 		private System.Windows.Forms.TextBox _TextBox4;
 
@@ -212,57 +206,27 @@ namespace _2次元定常流れ解析
 		internal virtual TextBox TextBox1 {
 			get { return _TextBox1; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_TextBox1 != null) {
-				}
-				_TextBox1 = value;
-				if (_TextBox1 != null) {
-				}
-			}
+			set { _TextBox1 = value; }
 		}
 		internal virtual Label Label1 {
 			get { return _Label1; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label1 != null) {
-				}
-				_Label1 = value;
-				if (_Label1 != null) {
-				}
-			}
+			set { _Label1 = value; }
 		}
 		internal virtual GroupBox GroupBox2 {
 			get { return _GroupBox2; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_GroupBox2 != null) {
-				}
-				_GroupBox2 = value;
-				if (_GroupBox2 != null) {
-				}
-			}
+			set { _GroupBox2 = value; }
 		}
 		internal virtual Label Label2 {
 			get { return _Label2; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label2 != null) {
-				}
-				_Label2 = value;
-				if (_Label2 != null) {
-				}
-			}
+			set { _Label2 = value; }
 		}
 		internal virtual GroupBox GroupBox3 {
 			get { return _GroupBox3; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_GroupBox3 != null) {
-				}
-				_GroupBox3 = value;
-				if (_GroupBox3 != null) {
-				}
-			}
+			set { _GroupBox3 = value; }
 		}
 		internal virtual Label Label3 {
 			get { return _Label3; }
@@ -272,24 +236,12 @@ namespace _2次元定常流れ解析
 		internal virtual Label Label6 {
 			get { return _Label6; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label6 != null) {
-				}
-				_Label6 = value;
-				if (_Label6 != null) {
-				}
-			}
+			set { _Label6 = value; }
 		}
 		internal virtual GroupBox GroupBox4 {
 			get { return _GroupBox4; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_GroupBox4 != null) {
-				}
-				_GroupBox4 = value;
-				if (_GroupBox4 != null) {
-				}
-			}
+			set { _GroupBox4 = value; }
 		}
 		internal virtual Label Label4 {
 			get { return _Label4; }
@@ -321,13 +273,7 @@ namespace _2次元定常流れ解析
 		internal virtual Label Label28 {
 			get { return _Label28; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label28 != null) {
-				}
-				_Label28 = value;
-				if (_Label28 != null) {
-				}
-			}
+			set { _Label28 = value; }
 		}
 		internal virtual Button Button6 {
 			get { return _Button6; }
@@ -358,13 +304,7 @@ namespace _2次元定常流れ解析
 		internal virtual OpenFileDialog OpenFileDialog1 {
 			get { return _OpenFileDialog1; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_OpenFileDialog1 != null) {
-				}
-				_OpenFileDialog1 = value;
-				if (_OpenFileDialog1 != null) {
-				}
-			}
+			set { _OpenFileDialog1 = value; }
 		}
 		internal virtual Label Label27 {
 			get { return _Label27; }
@@ -392,13 +332,7 @@ namespace _2次元定常流れ解析
 		internal virtual Label Label8 {
 			get { return _Label8; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label8 != null) {
-				}
-				_Label8 = value;
-				if (_Label8 != null) {
-				}
-			}
+			set { _Label8 = value; }
 		}
 		internal virtual Label Label26 {
 			get { return _Label26; }
@@ -408,13 +342,7 @@ namespace _2次元定常流れ解析
 		internal virtual Label Label9 {
 			get { return _Label9; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label9 != null) {
-				}
-				_Label9 = value;
-				if (_Label9 != null) {
-				}
-			}
+			set { _Label9 = value; }
 		}
 		internal virtual Label Label10 {
 			get { return _Label10; }
@@ -447,35 +375,17 @@ namespace _2次元定常流れ解析
 		internal virtual GroupBox GroupBox9 {
 			get { return _GroupBox9; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_GroupBox9 != null) {
-				}
-				_GroupBox9 = value;
-				if (_GroupBox9 != null) {
-				}
-			}
+			set { _GroupBox9 = value; }
 		}
 		internal virtual Label Label5 {
 			get { return _Label5; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label5 != null) {
-				}
-				_Label5 = value;
-				if (_Label5 != null) {
-				}
-			}
+			set { _Label5 = value; }
 		}
 		internal virtual Label Label24 {
 			get { return _Label24; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label24 != null) {
-				}
-				_Label24 = value;
-				if (_Label24 != null) {
-				}
-			}
+			set { _Label24 = value; }
 		}
 		internal virtual TextBox TextBox2 {
 			get { return _TextBox2; }
@@ -485,57 +395,27 @@ namespace _2次元定常流れ解析
 		internal virtual Label Label7 {
 			get { return _Label7; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label7 != null) {
-				}
-				_Label7 = value;
-				if (_Label7 != null) {
-				}
-			}
+			set { _Label7 = value; }
 		}
 		internal virtual Label Label12 {
 			get { return _Label12; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label12 != null) {
-				}
-				_Label12 = value;
-				if (_Label12 != null) {
-				}
-			}
+			set { _Label12 = value; }
 		}
 		internal virtual Label Label23 {
 			get { return _Label23; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label23 != null) {
-				}
-				_Label23 = value;
-				if (_Label23 != null) {
-				}
-			}
+			set { _Label23 = value; }
 		}
 		internal virtual Label Label13 {
 			get { return _Label13; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label13 != null) {
-				}
-				_Label13 = value;
-				if (_Label13 != null) {
-				}
-			}
+			set { _Label13 = value; }
 		}
 		internal virtual Label Label20 {
 			get { return _Label20; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label20 != null) {
-				}
-				_Label20 = value;
-				if (_Label20 != null) {
-				}
-			}
+			set { _Label20 = value; }
 		}
 		internal virtual Label Label14 {
 			get { return _Label14; }
@@ -550,24 +430,12 @@ namespace _2次元定常流れ解析
 		internal virtual Label Label22 {
 			get { return _Label22; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label22 != null) {
-				}
-				_Label22 = value;
-				if (_Label22 != null) {
-				}
-			}
+			set { _Label22 = value; }
 		}
 		internal virtual Label Label21 {
 			get { return _Label21; }
 			[MethodImpl(MethodImplOptions.Synchronized)]
-			set {
-				if (_Label21 != null) {
-				}
-				_Label21 = value;
-				if (_Label21 != null) {
-				}
-			}
+			set { _Label21 = value; }
 		}
 		internal virtual Label Label16 {
 			get { return _Label16; }
