@@ -1505,8 +1505,8 @@ namespace _2次元定常流れ解析
 			short j15 = 0;
 			short ii = 0;
 			short jj = 0;
-			double i13 = 0;
-			double i10 = 0;
+			int i13 = 0;
+			int i10 = 0;
 			double d1 = 0;
 			double d2 = 0;
 
@@ -1603,8 +1603,8 @@ namespace _2次元定常流れ解析
 					// G is indexed at NPERM+3, the third DOF of each corner node. The boundary
 					// terms combine VBC values from the 6 NCB columns with the edge deltas d1 and
 					// d2.
-					G[(int)Math.Round(i13)] = G[(int)Math.Round(i13)] + (VBC[i2] / 6 + VBC[i4] / 3) * d1 - (VBC[i5] / 6 + VBC[i7] / 3) * d2;
-					G[(int)Math.Round(i10)] = G[(int)Math.Round(i10)] + (VBC[i3] / 6 + VBC[i4] / 3) * d1 - (VBC[i6] / 6 + VBC[i7] / 3) * d2;
+					G[i13] = G[i13] + (VBC[i2] / 6 + VBC[i4] / 3) * d1 - (VBC[i5] / 6 + VBC[i7] / 3) * d2;
+					G[i10] = G[i10] + (VBC[i3] / 6 + VBC[i4] / 3) * d1 - (VBC[i6] / 6 + VBC[i7] / 3) * d2;
 				}
 			}
 		}
@@ -1949,7 +1949,7 @@ namespace _2次元定常流れ解析
 
 			// The half band is computed here, e.g. IBAND=7 gives i9=4. Rows closer than that to
 			// either end are shifted so column 1 becomes the pivot column.
-			i9 = Convert.ToInt16(System.Convert.ToDouble(((IBAND + 1) / 2)));
+			i9 = Convert.ToInt16((IBAND + 1) / 2);
 			i1 = Convert.ToInt16(i9 - 1);
 
 			//-通常処理-
@@ -1979,7 +1979,7 @@ namespace _2次元定常流れ解析
 				{
 					// Partial pivoting searches only rows i8+1 to i9, the rows that can hold a
 					// nonzero in column 1 within the band.
-					dbl5 = System.Convert.ToDouble(Math.Abs(X[i2, 1]) - Math.Abs(X[m, 1]));
+					dbl5 = Math.Abs(X[i2, 1]) - Math.Abs(X[m, 1]);
 					if (dbl5 > 0)
 					{
 						m = i2;
@@ -1987,7 +1987,7 @@ namespace _2次元定常流れ解析
 				}
 
 
-				dbl3 = System.Convert.ToDouble(Math.Abs(X[m, 1]));
+				dbl3 = Math.Abs(X[m, 1]);
 				// A zero pivot makes the method return early and leaves Y partly eliminated, with
 				// no signal to the caller.
 				if (dbl3 <= 0)
@@ -2110,15 +2110,15 @@ namespace _2次元定常流れ解析
 					// so row L must be fully built before any later row reads it.
 					if (j >= L)
 					{
-						L1 = Convert.ToInt32(Math.Round(Conversion.Fix((L + 1) / 2.0)));
-						j1 = Convert.ToInt32(Math.Round(Conversion.Fix((j + 1) / 2.0)));
+						L1 = Convert.ToInt32(Conversion.Fix((L + 1) / 2.0));
+						j1 = Convert.ToInt32(Conversion.Fix((j + 1) / 2.0));
 						if (L1 <= 6)
 						{
 							k1 = L - 2 * L1;
 
 							if (j1 <= 6)
 							{
-								l1 = Convert.ToInt32(Math.Round(L - j - Conversion.Fix((L - j) / 2.0) * 2));
+								l1 = Convert.ToInt32(L - j - Conversion.Fix((L - j) / 2.0) * 2);
 
 								if (l1 == 0)
 								{
@@ -2132,7 +2132,7 @@ namespace _2次元定常流れ解析
 											}
 											else
 											{
-												B[L, j] = (System.Math.Pow(A[1, L1], 2) + Math.Pow(A[2, j1], 2)) / (4 * d1) * ORT[1];
+												B[L, j] = (Math.Pow(A[1, L1], 2) + Math.Pow(A[2, j1], 2)) / (4 * d1) * ORT[1];
 											}
 										}
 										else if (L1 <= 3)
