@@ -1633,8 +1633,6 @@ namespace _2次元定常流れ解析
 			int u = 0;
 			int x = 0;
 			int y = 0;
-			double ad = 0;
-			double ae = 0;
 			bool found = false;
 			double[,,] A = new double[3, 7, 7];
 			NWID = Convert.ToInt16(Conversion.Fix(NBAND / 2.0));
@@ -1873,14 +1871,12 @@ namespace _2次元定常流れ解析
 				i2 = i2 + 1;
 				for (s = 1; s <= IEQ; s++)
 				{
-					ae = X[s, i2];
-					if (ae != 0)
+					if (X[s, i2] != 0)
 					{
 						found = true;
 						break;
 					}
-					ad = X[s, i8];
-					if (ad != 0)
+					if (X[s, i8] != 0)
 					{
 						found = true;
 						break;
@@ -1940,10 +1936,8 @@ namespace _2次元定常流れ解析
 			short m = 0;
 			short i4 = 0;
 			short i2 = 0;
-			double dbl3 = 0;
 			short i9 = 0;
 			short i10 = 0;
-			double dbl5;
 			short i14 = 0;
 			short i15 = 0;
 
@@ -1979,18 +1973,16 @@ namespace _2次元定常流れ解析
 				{
 					// Partial pivoting searches only rows i8+1 to i9, the rows that can hold a
 					// nonzero in column 1 within the band.
-					dbl5 = Math.Abs(X[i2, 1]) - Math.Abs(X[m, 1]);
-					if (dbl5 > 0)
+					if (Math.Abs(X[i2, 1]) - Math.Abs(X[m, 1]) > 0)
 					{
 						m = i2;
 					}
 				}
 
 
-				dbl3 = Math.Abs(X[m, 1]);
 				// A zero pivot makes the method return early and leaves Y partly eliminated, with
 				// no signal to the caller.
-				if (dbl3 <= 0)
+				if (Math.Abs(X[m, 1]) <= 0)
 				{
 					return;
 				}
@@ -2066,7 +2058,6 @@ namespace _2次元定常流れ解析
 		{
 			int i, L, j, k, L1, j1, l1, k1, m1, i1, i2, i3, p;
 			double d1, E;
-			int ltemp;
 
 			L = NOP[N, 1];
 			j = NOP[N, 2];
@@ -2085,10 +2076,9 @@ namespace _2次元定常流れ解析
 			d1 = (A[2, 3] * A[1, 2] - A[2, 2] * A[1, 3]) / 2;
 
 			if (d1 <= 0) {
-				ltemp = Convert.ToInt32(Interaction.MsgBox("要素" + N + "の面積が負になりました。", MsgBoxStyle.Question, "エラーメッセージ"));
-				// Only a return value of 1 from the message box aborts the run. Any other answer
-				// continues with a non-positive area.
-				if (ltemp == 1)
+				// Only OK from the message box aborts the run. Any other answer continues with a
+				// non-positive area.
+				if (Interaction.MsgBox("要素" + N + "の面積が負になりました。", MsgBoxStyle.Question, "エラーメッセージ") == MsgBoxResult.Ok)
 				{
 					throw Microsoft.VisualBasic.CompilerServices.ProjectData.CreateProjectError(10000);
 				}
