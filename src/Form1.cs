@@ -364,11 +364,11 @@ namespace _2次元定常流れ解析
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			set {
 				if (_Button1 != null) {
-					_Button1.Click -= Button1_Click_1;
+					_Button1.Click -= Button1_Click;
 				}
 				_Button1 = value;
 				if (_Button1 != null) {
-					_Button1.Click += Button1_Click_1;
+					_Button1.Click += Button1_Click;
 				}
 			}
 		}
@@ -1109,9 +1109,8 @@ namespace _2次元定常流れ解析
 			short i8 = 0;
 			short i9 = 0;
 			short i10 = 0;
-			double dbl1 = 0;
 			double pitch = 0, level = 0, ratio = 0, rest = 0;
-			double t = 0, u = 0, v = 0, w = 0, x = 0, y = 0;
+			double max = 0, min = 0, x1 = 0, x2 = 0, y1 = 0, y2 = 0;
 
 			//前回までのデータクリアー
 			xlsheet = (Excel.Worksheet)xlApp.Worksheets[7];
@@ -1119,7 +1118,7 @@ namespace _2次元定常流れ解析
 			xlsheet.get_Range("A3:F3003").set_Value(Missing.Value, "");
 
 			//節点データをExcelに書き出す
-			double[] A = new double[NP + 1];
+			double[] pressure = new double[NP + 1];
 			i1 = 0;
 			for (i4 = 1; i4 <= NP; i4++) {
 				xlsheet.Cells[i4 + 2, 1] = i4;
@@ -1127,10 +1126,10 @@ namespace _2次元定常流れ解析
 				xlsheet.Cells[i4 + 2, 3] = CORD[i4, 2];
 				for (i5 = 1; i5 <= NVP[i4]; i5++) {
 					xlsheet.Cells[i4 + 2, i5 + 3] = Y[i1 + i5];
-					// The third DOF of a node is kept in A as the nodal pressure for the isobars.
+					// The third DOF of a node is its pressure, kept for the isobars.
 					// Nodes with fewer than 3 DOFs keep 0.
 					if (i5 == 3) {
-						A[i4] = Y[i1 + i5];
+						pressure[i4] = Y[i1 + i5];
 					}
 				}
 				i1 = (short)(i1 + NVP[i4]);
@@ -1140,24 +1139,23 @@ namespace _2次元定常流れ解析
 			xlsheet = (Excel.Worksheet)xlApp.Worksheets[8];
 			xlsheet.get_Range("A3:D3003").set_Value(Missing.Value, "");
 
-			// t and u start at 0, so the automatic range always includes zero.
+			// max and min start at 0, so the automatic range always includes zero.
 			if (TextBox1.Text == "" | TextBox5.Text == "") {
 				for (i4 = 1; i4 <= NP; i4++) {
-					dbl1 = A[i4];
-					if (dbl1 > t) {
-						t = dbl1;
+					if (pressure[i4] > max) {
+						max = pressure[i4];
 					}
-					if (dbl1 < u) {
-						u = dbl1;
+					if (pressure[i4] < min) {
+						min = pressure[i4];
 					}
 				}
 			}
 			if (TextBox1.Text != "")
-				u = Convert.ToDouble(TextBox1.Text);
+				min = Convert.ToDouble(TextBox1.Text);
 			if (TextBox5.Text != "")
-				t = Convert.ToDouble(TextBox5.Text);
+				max = Convert.ToDouble(TextBox5.Text);
 			i1 = Convert.ToInt16(TextBox4.Text);
-			pitch = (t - u) / i1;
+			pitch = (max - min) / i1;
 			// A zero pitch (empty range, or an equal minimum and maximum) ends the transfer here,
 			// before any division by pitch.
 			if (pitch == 0) {
@@ -1170,55 +1168,55 @@ namespace _2次元定常流れ解析
 				i6 = NOP[i4, 2];
 				i2 = NOP[i4, 3];
 				// Three compare-swaps sort the corner nodes by pressure, giving
-				// A[i5]<=A[i6]<=A[i2].
-				if (A[i5] > A[i6]) {
+				// pressure[i5]<=pressure[i6]<=pressure[i2].
+				if (pressure[i5] > pressure[i6]) {
 					i3 = i5;
 					i5 = i6;
 					i6 = i3;
 				}
-				if (A[i6] > A[i2]) {
+				if (pressure[i6] > pressure[i2]) {
 					i3 = i6;
 					i6 = i2;
 					i2 = i3;
 				}
-				if (A[i5] > A[i6]) {
+				if (pressure[i5] > pressure[i6]) {
 					i3 = i5;
 					i5 = i6;
 					i6 = i3;
 				}
-				// Only elements lying wholly inside the range [u,t] are drawn.
-				if (A[i5] >= u & A[i2] <= t) {
-					i8 = Convert.ToInt16(Conversion.Fix((A[i5] - u) / pitch));
-					i9 = Convert.ToInt16(Conversion.Fix((A[i2] - u) / pitch));
+				// Only elements lying wholly inside the range [min,max] are drawn.
+				if (pressure[i5] >= min & pressure[i2] <= max) {
+					i8 = Convert.ToInt16(Conversion.Fix((pressure[i5] - min) / pitch));
+					i9 = Convert.ToInt16(Conversion.Fix((pressure[i2] - min) / pitch));
 					if (i8 != i9) {
 						for (i10 = (short)(i8 + 1); i10 <= i9; i10++) {
 							// Each crossing level gives one segment. One end lies on the min-max
-							// edge. The other lies on the min-mid edge if level<=A[i6], and on the
-							// mid-max edge otherwise.
-							level = i10 * pitch + u;
-							if (A[i2] != A[i5]) {
-								ratio = (level - A[i5]) / (A[i2] - A[i5]);
+							// edge. The other lies on the min-mid edge if level<=pressure[i6], and on
+							// the mid-max edge otherwise.
+							level = i10 * pitch + min;
+							if (pressure[i2] != pressure[i5]) {
+								ratio = (level - pressure[i5]) / (pressure[i2] - pressure[i5]);
 								rest = 1 - ratio;
-								v = ratio * CORD[i2, 1] + rest * CORD[i5, 1];
-								x = ratio * CORD[i2, 2] + rest * CORD[i5, 2];
-								if (A[i6] >= level & A[i6] != A[i5]) {
-									ratio = (level - A[i5]) / (A[i6] - A[i5]);
+								x1 = ratio * CORD[i2, 1] + rest * CORD[i5, 1];
+								y1 = ratio * CORD[i2, 2] + rest * CORD[i5, 2];
+								if (pressure[i6] >= level & pressure[i6] != pressure[i5]) {
+									ratio = (level - pressure[i5]) / (pressure[i6] - pressure[i5]);
 									rest = 1 - ratio;
-									w = ratio * CORD[i6, 1] + rest * CORD[i5, 1];
-									y = ratio * CORD[i6, 2] + rest * CORD[i5, 2];
-								} else if (A[i2] != A[i6]) {
-									ratio = (level - A[i6]) / (A[i2] - A[i6]);
+									x2 = ratio * CORD[i6, 1] + rest * CORD[i5, 1];
+									y2 = ratio * CORD[i6, 2] + rest * CORD[i5, 2];
+								} else if (pressure[i2] != pressure[i6]) {
+									ratio = (level - pressure[i6]) / (pressure[i2] - pressure[i6]);
 									rest = 1 - ratio;
-									w = ratio * CORD[i2, 1] + rest * CORD[i6, 1];
-									y = ratio * CORD[i2, 2] + rest * CORD[i6, 2];
+									x2 = ratio * CORD[i2, 1] + rest * CORD[i6, 1];
+									y2 = ratio * CORD[i2, 2] + rest * CORD[i6, 2];
 								}
 							}
 							// Coordinates were divided by 1000 on input, so they are scaled back
 							// by 1000 here.
-							xlsheet.Cells[i7 + 2, 1] = 1000 * v;
-							xlsheet.Cells[i7 + 2, 2] = 1000 * x;
-							xlsheet.Cells[i7 + 2, 3] = 1000 * w;
-							xlsheet.Cells[i7 + 2, 4] = 1000 * y;
+							xlsheet.Cells[i7 + 2, 1] = 1000 * x1;
+							xlsheet.Cells[i7 + 2, 2] = 1000 * y1;
+							xlsheet.Cells[i7 + 2, 3] = 1000 * x2;
+							xlsheet.Cells[i7 + 2, 4] = 1000 * y2;
 							i7 += 1;
 						}
 					}
@@ -1228,7 +1226,7 @@ namespace _2次元定常流れ解析
 			System.Windows.Forms.MessageBox.Show("転送が終了しました。", "メッセージ");
 		}
 
-		private void Button1_Click_1(object sender, System.EventArgs e)
+		private void Button1_Click(object sender, System.EventArgs e)
 		{
 			short i1 = 0;
 			short i2 = 0;
@@ -1442,8 +1440,8 @@ namespace _2次元定常流れ解析
 		{
 			short ICIR = 0;
 			int s = 0;
-			double dbl1 = 0;
-			double dbl2 = 0;
+			double maxChange = 0;
+			double maxValue = 0;
 			double conv = 0;
 
 			// Before データ入力 there are no equations, and NEWTON's band scan would never end.
@@ -1460,15 +1458,15 @@ namespace _2次元定常流れ解析
 					Label12.Text = ICIR.ToString();
 					NEWTON(ICIR);
 					//収束状況：収束パラメーター－（最大変化量／最大値）
-					dbl1 = 0;
-					dbl2 = 0;
+					maxChange = 0;
+					maxValue = 0;
 					for (s = 1; s <= NEQ; s++) {
-						if (Math.Abs(Y[s] - YY[s]) > dbl1)
-							dbl1 = Math.Abs(Y[s] - YY[s]);
-						if (Math.Abs(Y[s]) > dbl2)
-							dbl2 = Math.Abs(Y[s]);
+						if (Math.Abs(Y[s] - YY[s]) > maxChange)
+							maxChange = Math.Abs(Y[s] - YY[s]);
+						if (Math.Abs(Y[s]) > maxValue)
+							maxValue = Math.Abs(Y[s]);
 					}
-					conv = EPS - dbl1 / dbl2;
+					conv = EPS - maxChange / maxValue;
 					Label25.Text = Label24.Text;
 					Label24.Text = Label23.Text;
 					Label23.Text = Label22.Text;
