@@ -1632,7 +1632,7 @@ namespace _2次元定常流れ解析
 			int x = 0;
 			int y = 0;
 			bool found = false;
-			double[,,] A = new double[3, 7, 7];
+			double[,,] convection = new double[3, 7, 7];
 			NWID = Convert.ToInt16(Conversion.Fix(NBAND / 2.0));
 			if (INCRE == 1)
 				NIN = 1;
@@ -1660,7 +1660,7 @@ namespace _2次元定常流れ解析
 							{
 								for (i9 = 1; i9 <= 6; i9++)
 								{
-									A[i7, i8, i9] = 0;
+									convection[i7, i8, i9] = 0;
 								}
 							}
 						}
@@ -1677,7 +1677,7 @@ namespace _2次元定常流れ解析
 								{
 									for (ii = 1; ii <= 6; ii++)
 									{
-										A[i9, ii, x] = A[i9, ii, x] + F[i1 + ii, x, i7] * Y[m];
+										convection[i9, ii, x] = convection[i9, ii, x] + F[i1 + ii, x, i7] * Y[m];
 									}
 								}
 							}
@@ -1693,7 +1693,7 @@ namespace _2次元定常流れ解析
 								{
 									y = NPERM[jj] + i7;
 									p = y + NWID + 1 - u;
-									X[u, p] = X[u, p] + A[i7, i8, i9];
+									X[u, p] = X[u, p] + convection[i7, i8, i9];
 								}
 							}
 						}
@@ -1739,7 +1739,7 @@ namespace _2次元定常流れ解析
 						{
 							for (i9 = 1; i9 <= 6; i9++)
 							{
-								A[i7, i8, i9] = 0;
+								convection[i7, i8, i9] = 0;
 							}
 						}
 					}
@@ -1756,7 +1756,7 @@ namespace _2次元定常流れ解析
 							{
 								for (x = 1; x <= 6; x++)
 								{
-									A[1, ii, x] = A[1, ii, x] + F[i1 + ii, i7, x] * YY[m];
+									convection[1, ii, x] = convection[1, ii, x] + F[i1 + ii, i7, x] * YY[m];
 								}
 							}
 						}
@@ -1772,7 +1772,7 @@ namespace _2次元定常流れ解析
 								jj = NOP[L, i9];
 								y = NPERM[jj] + i7;
 								p = y + NWID + 1 - u;
-								X[u, p] = X[u, p] + A[1, i8, i9];
+								X[u, p] = X[u, p] + convection[1, i8, i9];
 							}
 						}
 					}
